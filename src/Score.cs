@@ -45,6 +45,8 @@ namespace Bubbles
             this.right = right;
             this.prefix = prefix;
             this.isTime = isTime;
+            // Builds the text for a counter that nothing has set yet, e.g. "Total: 0" on a first run.
+            Record = 0;
         }
 
         public void LoadContent(GamePage gamePage)
