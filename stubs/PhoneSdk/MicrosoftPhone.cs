@@ -60,7 +60,7 @@ namespace Microsoft.Phone.Controls
             {
                 if (NavigationFailed != null)
                 {
-                    NavigationFailed(this, new NavigationFailedEventArgs(source, new ArgumentException("No page at " + source)));
+                    NavigationFailed(this, new NavigationFailedEventArgs());
                 }
                 return false;
             }
@@ -88,7 +88,7 @@ namespace Microsoft.Phone.Controls
         /// </summary>
         public void Deactivate()
         {
-            Content.OnNavigatedFrom(new NavigationEventArgs(new Uri("app://external/"), null));
+            Content.OnNavigatedFrom(new NavigationEventArgs());
         }
 
         /// <summary>
@@ -96,12 +96,12 @@ namespace Microsoft.Phone.Controls
         /// </summary>
         public void Activate()
         {
-            Content.OnNavigatedTo(new NavigationEventArgs(CurrentSource, Content));
+            Content.OnNavigatedTo(new NavigationEventArgs());
         }
 
         private void Show(Uri source, PhoneApplicationPage page)
         {
-            NavigationEventArgs args = new NavigationEventArgs(source, page);
+            NavigationEventArgs args = new NavigationEventArgs();
             if (Content != null)
             {
                 Content.OnNavigatedFrom(args);

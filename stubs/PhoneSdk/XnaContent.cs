@@ -116,12 +116,9 @@ namespace Microsoft.Xna.Framework.Input.Touch
         public TouchLocation(int id, TouchLocationState state, Vector2 position)
             : this()
         {
-            Id = id;
             State = state;
             Position = position;
         }
-
-        public int Id { get; private set; }
 
         public TouchLocationState State { get; private set; }
 
