@@ -60,22 +60,30 @@ namespace Bubbles
 
         public static void LoadData(BubbleCollection bubbles)
         {
-            IsolatedStorageFile isolated = IsolatedStorageFile.GetUserStoreForApplication();
-
-            // On first run there is no file and the collection keeps its defaults.
-            if (isolated.FileExists(FILENAME))
+            using (IsolatedStorageFile isolated = IsolatedStorageFile.GetUserStoreForApplication())
             {
-                IsolatedStorageFileStream stream = isolated.OpenFile(FILENAME, FileMode.Open);
-                StreamReader reader = new StreamReader(stream);
-                XmlSerializer serializer = new XmlSerializer(typeof(BubbleCollectionData));
-                // If the file has a different root type, "as" yields null and Restore will fail on
-                // it.
-                BubbleCollectionData model = serializer.Deserialize(reader) as BubbleCollectionData;
-                Restore(bubbles, model);
-                reader.Close();
+                // On first run there is no file and the collection keeps its defaults.
+                if (isolated.FileExists(FILENAME))
+                {
+                    using (IsolatedStorageFileStream stream = isolated.OpenFile(FILENAME, FileMode.Open))
+                    using (StreamReader reader = new StreamReader(stream))
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(BubbleCollectionData));
+                        try
+                        {
+                            // If the file has a different root type, "as" yields null and Restore will
+                            // fail on it.
+                            BubbleCollectionData model = serializer.Deserialize(reader) as BubbleCollectionData;
+                            Restore(bubbles, model);
+                        }
+                        catch (InvalidOperationException)
+                        {
+                            // A damaged or partly written file is not restored either: the collection
+                            // keeps what it has, and the next save replaces the file.
+                        }
+                    }
+                }
             }
-
-            isolated.Dispose();
         }
 
         static BubbleCollectionData Backup(BubbleCollection bubbles)

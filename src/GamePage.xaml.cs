@@ -92,11 +92,13 @@ namespace Bubbles
 
         /// <summary>
         /// The timer stops before sharing mode is turned off, so no update or draw runs after the
-        /// device returns to Silverlight.
+        /// device returns to Silverlight. The batch is released then, as OnNavigatedTo makes a new
+        /// one.
         /// </summary>
         protected override void OnNavigatedFrom(NavigationEventArgs e)
         {
             timer.Stop();
+            SpriteBatch.Dispose();
             SharedGraphicsDeviceManager.Current.GraphicsDevice.SetSharingMode(false);
             base.OnNavigatedFrom(e);
         }

@@ -78,7 +78,7 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
-    public class SpriteBatch
+    public class SpriteBatch : IDisposable
     {
         private readonly GraphicsDevice graphicsDevice;
 
@@ -88,6 +88,13 @@ namespace Microsoft.Xna.Framework.Graphics
         }
 
         public void Begin()
+        {
+        }
+
+        /// <summary>
+        /// Nothing to release: the stand-in holds no device buffers.
+        /// </summary>
+        public void Dispose()
         {
         }
 

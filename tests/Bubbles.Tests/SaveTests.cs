@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.IO.IsolatedStorage;
 using System.Linq;
 using Phone;
 using Xunit;
@@ -59,6 +61,22 @@ namespace Bubbles.Tests
 
             Assert.Equal(saved, Game(device.App.Bubbles));
             Assert.Contains("text \"Score: 3\"", shown);
+        }
+
+        [Fact]
+        public void APartlyWrittenSaveIsNotRestoredAndTheAppStarts()
+        {
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+            using (StreamWriter writer = new StreamWriter(store.CreateFile("data.xml")))
+            {
+                writer.Write("<?xml version=\"1.0\"?><BubbleCollectionData><Score>5</Score><Time>");
+            }
+
+            Device device = new Device();
+            string shown = User.Run(device, "tap ImageResume", "wait 1", "show");
+
+            Assert.Equal(0, device.App.Bubbles.Score.Record);
+            Assert.Contains("text \"Score: 0\"", shown);
         }
     }
 }
