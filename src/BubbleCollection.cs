@@ -325,11 +325,11 @@ namespace Bubbles
         /// </summary>
         private void CalculateBubbles()
         {
-            int countBubble = 0;
+            int countRed = 0;
             int countBlue = 0;
             int countYellow = 0;
             // Each Double bubble in the selection doubles the multiplier. Two Doubles give ×4.
-            int delay = 1;
+            int multiplier = 1;
             Rectangle rectangle = SelectRectangle();
             for (int x = rectangle.Left; x < rectangle.Right; x++)
             {
@@ -338,12 +338,12 @@ namespace Bubbles
                     Bubble bubble = Array[x, y];
                     if (!bubble.Removed)
                     {
-                        countBubble += (bubble.Type == BubbleType.Red) ? 1 : 0;
+                        countRed += (bubble.Type == BubbleType.Red) ? 1 : 0;
                         countBlue += (bubble.Type == BubbleType.Blue) ? 1 : 0;
                         countYellow += (bubble.Type == BubbleType.Yellow) ? 1 : 0;
                         if (bubble.Double)
                         {
-                            delay *= 2;
+                            multiplier *= 2;
                         }
                     }
                     bubble.Selected = false;
@@ -353,8 +353,8 @@ namespace Bubbles
             // this one failed.
             begin = null;
             end = null;
-            if ((countBubble >= 1) && (countBubble <= 3) &&
-                (countBubble == countBlue) && (countBubble == countYellow))
+            if ((countRed >= 1) && (countRed <= 3) &&
+                (countRed == countBlue) && (countRed == countYellow))
             {
                 for (int x = rectangle.Left; x < rectangle.Right; x++)
                 {
@@ -363,9 +363,9 @@ namespace Bubbles
                         Bubble bubble = Array[x, y];
                         if (!bubble.Removed)
                         {
-                            // Each bubble shows its share, countBubble × delay, but only if it was
+                            // Each bubble shows its share, countRed × multiplier, but only if it was
                             // still on the board.
-                            bubble.ShowScore(countBubble * delay);
+                            bubble.ShowScore(countRed * multiplier);
                         }
                         bubble.Removed = true;
                         bubble.Double = false;
@@ -373,9 +373,9 @@ namespace Bubbles
                 }
                 // Points grow with the square of the set size. For example, 2 of each colour with
                 // one Double gives 2·2·3·2 = 24.
-                Score.Record += (countBubble * countBubble * 3) * delay;
+                Score.Record += (countRed * countRed * 3) * multiplier;
                 // A full set of three of each colour marks another bubble as Double.
-                if (countBubble == 3)
+                if (countRed == 3)
                 {
                     CreateDouble();
                 }
@@ -387,7 +387,7 @@ namespace Bubbles
                 }
                 else
                 {
-                    if (countBubble == 3)
+                    if (countRed == 3)
                     {
                         Play(star);
                     }
@@ -484,7 +484,7 @@ namespace Bubbles
                     {
                         for (int y1 = y; y1 < ROW; y1++)
                         {
-                            int countBubble = 0;
+                            int countRed = 0;
                             int countBlue = 0;
                             int countYellow = 0;
                             for (int a = x; a <= x1; a++)
@@ -494,14 +494,14 @@ namespace Bubbles
                                     Bubble bubble = Array[a, b];
                                     if (!bubble.Removed)
                                     {
-                                        countBubble += (bubble.Type == BubbleType.Red) ? 1 : 0;
+                                        countRed += (bubble.Type == BubbleType.Red) ? 1 : 0;
                                         countBlue += (bubble.Type == BubbleType.Blue) ? 1 : 0;
                                         countYellow += (bubble.Type == BubbleType.Yellow) ? 1 : 0;
                                     }
                                 }
                             }
-                            if ((countBubble >= 1) && (countBubble <= 3) &&
-                                (countBubble == countBlue) && (countBubble == countYellow))
+                            if ((countRed >= 1) && (countRed <= 3) &&
+                                (countRed == countBlue) && (countRed == countYellow))
                             {
                                 return new Rectangle(x, y, x1 - x, y1 - y);
                             }
