@@ -103,7 +103,7 @@ namespace Bubbles
         {
             // Grid coordinates become pixels with a 90-pixel top offset for the header, e.g. cell
             // (2, 3) is drawn at (120, 270).
-            position = new Vector2(X * WIDTH, Y * HEIGHT + 90);
+            position = new Vector2(X * WIDTH, Y * HEIGHT + BubbleCollection.TOP);
             // Centres the star within the 60 by 60 cell.
             starPosition = new Vector2(position.X + (WIDTH - star.Width) / 2, position.Y + (HEIGHT - star.Height) / 2);
             // Selected bubbles are drawn faded to 40 % opacity.
@@ -132,7 +132,7 @@ namespace Bubbles
         public void ShowScore(int score)
         {
             // The score text starts at the centre of the cell, e.g. cell (0, 0) gives (30, 120).
-            Vector2 pos = new Vector2(X * WIDTH + WIDTH / 2, Y * HEIGHT + HEIGHT / 2 + 90);
+            Vector2 pos = new Vector2(X * WIDTH + WIDTH / 2, Y * HEIGHT + HEIGHT / 2 + BubbleCollection.TOP);
             text.Reset("+" + score.ToString(), pos);
         }
     }

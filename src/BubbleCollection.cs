@@ -290,10 +290,10 @@ namespace Bubbles
         /// </summary>
         private Bubble CurrentBubble(Vector2 vector)
         {
-            int x = (int)vector.X / 60;
+            int x = (int)vector.X / Bubble.WIDTH;
             // Points above TOP are sent to -1 explicitly, because integer division would round
             // small negative offsets to row 0.
-            int y = ((int)vector.Y < TOP) ? -1 : ((int)vector.Y - TOP) / 60;
+            int y = ((int)vector.Y < TOP) ? -1 : ((int)vector.Y - TOP) / Bubble.HEIGHT;
             return ((x >= 0) && (x < COLUMN) && (y >= 0) && (y < ROW)) ? Array[x, y] : null;
         }
 

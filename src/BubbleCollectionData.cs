@@ -39,8 +39,8 @@ namespace Bubbles
         {
             // Flat storage for the 8 by 9 board, since XmlSerializer cannot handle two-dimensional
             // arrays; cell (i, j) lives at i + j * 8, e.g. (3, 2) maps to 19.
-            array = new BubbleData[8 * 9];
-            for (int i = 0; i < 8 * 9; i++) array[i] = new BubbleData();
+            array = new BubbleData[BubbleCollection.COLUMN * BubbleCollection.ROW];
+            for (int i = 0; i < BubbleCollection.COLUMN * BubbleCollection.ROW; i++) array[i] = new BubbleData();
         }
 
         public static void SaveData(BubbleCollection bubbles)
@@ -98,15 +98,15 @@ namespace Bubbles
                 PlaySound = bubbles.PlaySound
             };
 
-            for (int i = 0; i < 8; i++)
-                for (int j = 0; j < 9; j++)
+            for (int i = 0; i < BubbleCollection.COLUMN; i++)
+                for (int j = 0; j < BubbleCollection.ROW; j++)
                 {
-                    model.array[i + j * 8].Type = bubbles.Array[i, j].Type;
-                    model.array[i + j * 8].X = bubbles.Array[i, j].X;
-                    model.array[i + j * 8].Y = bubbles.Array[i, j].Y;
-                    model.array[i + j * 8].Selected = bubbles.Array[i, j].Selected;
-                    model.array[i + j * 8].Removed = bubbles.Array[i, j].Removed;
-                    model.array[i + j * 8].Double = bubbles.Array[i, j].Double;
+                    model.array[i + j * BubbleCollection.COLUMN].Type = bubbles.Array[i, j].Type;
+                    model.array[i + j * BubbleCollection.COLUMN].X = bubbles.Array[i, j].X;
+                    model.array[i + j * BubbleCollection.COLUMN].Y = bubbles.Array[i, j].Y;
+                    model.array[i + j * BubbleCollection.COLUMN].Selected = bubbles.Array[i, j].Selected;
+                    model.array[i + j * BubbleCollection.COLUMN].Removed = bubbles.Array[i, j].Removed;
+                    model.array[i + j * BubbleCollection.COLUMN].Double = bubbles.Array[i, j].Double;
                 }
 
             model.Days = bubbles.TimeSpan.Days;
@@ -128,15 +128,15 @@ namespace Bubbles
 
             bubbles.PlaySound = model.PlaySound;
 
-            for (int i = 0; i < 8; i++)
-                for (int j = 0; j < 9; j++)
+            for (int i = 0; i < BubbleCollection.COLUMN; i++)
+                for (int j = 0; j < BubbleCollection.ROW; j++)
                 {
-                    bubbles.Array[i, j].Type = model.array[i + j * 8].Type;
-                    bubbles.Array[i, j].X = model.array[i + j * 8].X;
-                    bubbles.Array[i, j].Y = model.array[i + j * 8].Y;
-                    bubbles.Array[i, j].Selected = model.array[i + j * 8].Selected;
-                    bubbles.Array[i, j].Removed = model.array[i + j * 8].Removed;
-                    bubbles.Array[i, j].Double = model.array[i + j * 8].Double;
+                    bubbles.Array[i, j].Type = model.array[i + j * BubbleCollection.COLUMN].Type;
+                    bubbles.Array[i, j].X = model.array[i + j * BubbleCollection.COLUMN].X;
+                    bubbles.Array[i, j].Y = model.array[i + j * BubbleCollection.COLUMN].Y;
+                    bubbles.Array[i, j].Selected = model.array[i + j * BubbleCollection.COLUMN].Selected;
+                    bubbles.Array[i, j].Removed = model.array[i + j * BubbleCollection.COLUMN].Removed;
+                    bubbles.Array[i, j].Double = model.array[i + j * BubbleCollection.COLUMN].Double;
                 }
 
             // Rebuilding from parts reproduces the original span, e.g. 0 days, 1 h, 2 min, 3 s, 40
