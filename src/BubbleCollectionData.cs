@@ -71,8 +71,8 @@ namespace Bubbles
                         XmlSerializer serializer = new XmlSerializer(typeof(BubbleCollectionData));
                         try
                         {
-                            // If the file has a different root type, "as" yields null and Restore will
-                            // fail on it.
+                            // A file with a different root element throws InvalidOperationException as
+                            // well, so it is never restored.
                             BubbleCollectionData model = serializer.Deserialize(reader) as BubbleCollectionData;
                             Restore(bubbles, model);
                         }
